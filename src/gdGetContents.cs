@@ -1,0 +1,88 @@
+using System.Net;
+using System.IO;
+using System.Text;
+using System.Web;
+using System.Drawing;
+
+namespace ZalraVik.gdIMDbImporter
+{
+	public class gdGetContents
+	{
+		/// <summary>
+		/// Never throws on web errors: on failure it returns the exception message, or a fixed
+		/// notice when offline, so callers must tell text from page by other means.
+		/// </summary>
+		public static string gdFromWeb(string pageUrl)
+		{
+			if (gdInternetDetect.testConnection())
+			{
+				// The encoded result is discarded, so the URL is requested exactly as given.
+				HttpUtility.UrlEncode(pageUrl);
+				Encoding e = Encoding.GetEncoding("utf-8");
+				try
+				{
+					WebRequest Req = WebRequest.Create(pageUrl);
+					WebResponse Res = Req.GetResponse();
+					Stream s = Res.GetResponseStream();
+					// The body is always decoded as UTF-8 whatever charset the server declares.
+					StreamReader sr = new StreamReader(s, e);
+					string res = sr.ReadToEnd();
+					res = gdConvertHTMLToText.convertDec(res);
+					Res.Close();
+					sr.Close();
+					return res;
+				}
+				catch (WebException exp)
+				{
+					return exp.Message.ToString();
+				}
+			}
+			return "No Internet Connection";
+		}
+		/// <summary>
+		/// On failure or when offline returns a blank 140x80 bitmap instead of null, so callers
+		/// always get a drawable image.
+		/// </summary>
+		public static System.Drawing.Image gdImage(string imageUrl)
+		{
+			if (gdInternetDetect.testConnection())
+			{
+				HttpUtility.UrlEncode(imageUrl);
+				try
+				{
+					WebRequest Req = WebRequest.Create(imageUrl);
+					WebResponse Res = Req.GetResponse();
+					Stream s = Res.GetResponseStream();
+					Image res = new Bitmap(s);
+					Res.Close();
+					s.Close();
+					return res;
+				}
+				catch (WebException)
+				{
+					Image imgErr = new Bitmap(140, 80);
+					return imgErr;
+				}
+			}
+			Image notConnected = new Bitmap(140, 80);
+			return notConnected;
+		}
+
+		/// <summary>
+		/// Returns the short text "File Not Found" for a missing path; read errors on an existing
+		/// file propagate as exceptions.
+		/// </summary>
+		public static string gdFromFile(string pageLocation)
+		{
+			if (File.Exists(pageLocation))
+			{
+				StreamReader sr = new StreamReader(pageLocation);
+				string res = sr.ReadToEnd();
+				res = gdConvertHTMLToText.convertDec(res);
+				sr.Close();
+				return res;
+			}
+			return "File Not Found";
+		}
+	}
+}
