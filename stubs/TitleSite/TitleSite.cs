@@ -68,13 +68,14 @@ namespace ZalraVik.gdIMDbImporter.TitleSite
             string path = request.Url.AbsolutePath;
             Match title = Regex.Match(path, @"^/title/tt(\d+)/?$");
             Match cover = Regex.Match(path, @"^/covers/tt(\d+)\.png$");
+            Dictionary<string, List<string[]>> found = Lookup(title.Success ? title.Groups[1].Value : cover.Groups[1].Value);
             if (path.Equals("/Find", StringComparison.OrdinalIgnoreCase))
                 Send(response, Find(Uri.UnescapeDataString(request.Url.Query.TrimStart('?')), request.UserHostName));
-            else if (title.Success && Lookup(title.Groups[1].Value) != null)
-                Send(response, TitlePage(Lookup(title.Groups[1].Value), request.UserHostName));
-            else if (cover.Success && Lookup(cover.Groups[1].Value) != null)
+            else if (title.Success && found != null)
+                Send(response, TitlePage(found, request.UserHostName));
+            else if (cover.Success && found != null)
             {
-                string[] size = Lookup(cover.Groups[1].Value)["cover"][0];
+                string[] size = found["cover"][0];
                 MemoryStream png = new MemoryStream();
                 using (Bitmap image = new Bitmap(int.Parse(size[1]), int.Parse(size[2])))
                     image.Save(png, ImageFormat.Png);
