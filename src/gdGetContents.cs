@@ -1,3 +1,4 @@
+using System;
 using System.Net;
 using System.IO;
 using System.Text;
@@ -22,15 +23,17 @@ namespace ZalraVik.gdIMDbImporter
 				try
 				{
 					WebRequest Req = WebRequest.Create(pageUrl);
-					WebResponse Res = Req.GetResponse();
-					Stream s = Res.GetResponseStream();
-					// The body is always decoded as UTF-8 whatever charset the server declares.
-					StreamReader sr = new StreamReader(s, e);
-					string res = sr.ReadToEnd();
-					res = gdConvertHTMLToText.convertDec(res);
-					Res.Close();
-					sr.Close();
-					return res;
+					using (WebResponse Res = Req.GetResponse())
+					{
+						Stream s = Res.GetResponseStream();
+						// The body is always decoded as UTF-8 whatever charset the server declares.
+						using (StreamReader sr = new StreamReader(s, e))
+						{
+							string res = sr.ReadToEnd();
+							res = gdConvertHTMLToText.convertDec(res);
+							return res;
+						}
+					}
 				}
 				catch (WebException exp)
 				{
@@ -51,14 +54,16 @@ namespace ZalraVik.gdIMDbImporter
 				try
 				{
 					WebRequest Req = WebRequest.Create(imageUrl);
-					WebResponse Res = Req.GetResponse();
-					Stream s = Res.GetResponseStream();
-					Image res = new Bitmap(s);
-					Res.Close();
-					s.Close();
-					return res;
+					using (WebResponse Res = Req.GetResponse())
+					using (Stream s = Res.GetResponseStream())
+					using (Image loaded = new Bitmap(s))
+					{
+						// A copy, so that the image no longer needs the stream that is closed here.
+						Image res = new Bitmap(loaded);
+						return res;
+					}
 				}
-				catch (WebException)
+				catch (Exception exp) when (exp is WebException || exp is ArgumentException)
 				{
 					Image imgErr = new Bitmap(140, 80);
 					return imgErr;
