@@ -37,7 +37,7 @@ namespace ZalraVik.gdIMDbImporter
 				}
 				catch (WebException exp)
 				{
-					return exp.Message.ToString();
+					return exp.Message;
 				}
 			}
 			return "No Internet Connection";

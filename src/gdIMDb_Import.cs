@@ -247,7 +247,7 @@ namespace ZalraVik.gdIMDbImporter
                     Regex re_clear = new Regex(pattern_clear, regOptions);
                     Match retVal_clear = re_clear.Match(retVal[i].Groups["comment"].Captures[0].Value);
                     if (retVal_clear.Captures.Count > 0)
-                        _remark = retVal_clear.Groups["remark"].Captures[0].Value.ToString();
+                        _remark = retVal_clear.Groups["remark"].Captures[0].Value;
 
                     imdbInfo_Rating[i] = new gdGroup_Rating(
                         retVal[i].Groups["country"].Captures[0].Value,
