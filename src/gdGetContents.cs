@@ -59,18 +59,15 @@ namespace ZalraVik.gdIMDbImporter
 					using (Image loaded = new Bitmap(s))
 					{
 						// A copy, so that the image no longer needs the stream that is closed here.
-						Image res = new Bitmap(loaded);
-						return res;
+						return new Bitmap(loaded);
 					}
 				}
 				catch (Exception exp) when (exp is WebException || exp is ArgumentException)
 				{
-					Image imgErr = new Bitmap(140, 80);
-					return imgErr;
+					return new Bitmap(140, 80);
 				}
 			}
-			Image notConnected = new Bitmap(140, 80);
-			return notConnected;
+			return new Bitmap(140, 80);
 		}
 
 		/// <summary>
