@@ -162,7 +162,7 @@ namespace ZalraVik.gdIMDbImporter
 			MatchCollection mc = r.Matches(this.imdbWebPage);
 			if(mc.Count > 0)
 			{
-				string[] tempOne = new string[mc.Count];
+				string[] titleEntries = new string[mc.Count];
 				int k = 0;
 				for(i=0;i<mc.Count;i++)
 				{
@@ -170,14 +170,14 @@ namespace ZalraVik.gdIMDbImporter
 					// Drops entries that link to a person rather than a title.
 					if(this.checkName(strTitle))
 					{
-						tempOne[k] = strTitle;
+						titleEntries[k] = strTitle;
 						k++;
 					}
 				}
 				this.imdbResultsFull = new string[k];
 				for(i=0;i<k;i++)
 				{
-					this.imdbResultsFull[i] = tempOne[i];
+					this.imdbResultsFull[i] = titleEntries[i];
 				}
 				this.imdbHit = true;
 			}
