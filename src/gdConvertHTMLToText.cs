@@ -54,10 +54,10 @@ namespace ZalraVik.gdIMDbImporter
 					// reference untouched rather than throwing in Convert.ToChar.
 					if (!int.TryParse(charList[i], out charCode) || charCode < 0 || charCode > char.MaxValue)
 						continue;
-					string replaceRegex = Convert.ToChar(charCode).ToString();
+					string replaceChar = Convert.ToChar(charCode).ToString();
 					// The matched text is used as a regex pattern; "&#" and ";" are not special,
 					// and digits are literal, so "&#65;" replaces every occurrence with "A".
-					inputStr = Regex.Replace(inputStr, replaceStr, replaceRegex);
+					inputStr = Regex.Replace(inputStr, replaceStr, replaceChar);
 				}
 			}
 
