@@ -108,7 +108,7 @@ namespace ZalraVik.gdIMDbImporter
 				this.imdbIndexPage = this.imdbIndexPage_real;
 			}
 		}
-		private bool checkName(string ttInput)
+		private bool checkNotName(string ttInput)
 		{
 			bool reply;
 			string regExp = @"/name/nm";
@@ -168,7 +168,7 @@ namespace ZalraVik.gdIMDbImporter
 				{
 					string strTitle = mc[i].Groups["title"].Captures[0].Value;
 					// Drops entries that link to a person rather than a title.
-					if(this.checkName(strTitle))
+					if(this.checkNotName(strTitle))
 					{
 						titleEntries[k] = strTitle;
 						k++;
