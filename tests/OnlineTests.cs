@@ -75,7 +75,7 @@ namespace ZalraVik.gdIMDbImporter.Tests
             Assert.Equal(95, import.covers.cover_image.Width);
             Assert.Equal(140, import.covers.cover_image.Height);
 
-            System.Drawing.Image notImage = gdGetContents.gdImage(import.covers.cover_url.Replace("covers/tt1000001.png", "title/tt1000001/"));
+            System.Drawing.Image notImage = gdGetContents.gdImage(gdIMDB_Links.gdIMDB_Link_Title("1000001"));
             Assert.Equal(140, notImage.Width);
             Assert.Equal(80, notImage.Height);
         }
